@@ -152,18 +152,29 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Positions and rotations are kept in world space: a child does not follow its parent, and the
-    /// host places it. The parent serves the hierarchy (GetChild, and what is active).
+    /// A position and rotation relative to the parent (no scale). SetParent keeps the world pose.
     /// </summary>
     public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
-        public Vector3 position { get; set; }
-        public Quaternion rotation { get; set; } = Quaternion.identity;
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Transform parent { get; private set; }
+
+        public Vector3 position
+        {
+            get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
+            set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
+        }
+
+        public Quaternion rotation
+        {
+            get => parent == null ? localRotation : parent.rotation * localRotation;
+            set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
+        }
+
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
-        public Quaternion localRotation { get => rotation; set => rotation = value; }
+        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         /// <summary>Moves along the object's own axes.</summary>
         public void Translate(Vector3 translation) => position += rotation * translation;
@@ -191,9 +202,13 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent)
         {
+            Vector3 p = position;
+            Quaternion r = rotation;
             parent?.children.Remove(this);
             parent = newParent;
             newParent?.children.Add(this);
+            position = p;
+            rotation = r;
         }
     }
 

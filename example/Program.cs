@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Plays the engine's part: sets the prefs that the game's menus would, builds a scene, runs its
+/// frames at 50 a second, presses the named buttons and prints what the scene shows.
+/// </summary>
+public static class Program
+{
+    // The scripts whose public methods are the buttons, searched in this order.
+    static readonly Type[] handlers = { typeof(inputcontrols), typeof(humenuscript), typeof(HorseSelection), typeof(SubMenuScript) };
+
+    public static int Main(string[] args)
+    {
+        switch (args.FirstOrDefault())
+        {
+            case "race":
+            case "rigidbody":
+                Race(args[0] == "rigidbody", args.Skip(1).ToArray());
+                return 0;
+            default:
+                Console.WriteLine("usage: race [mode] [level] [horse] [button ...] | rigidbody [mode] [level] [button ...]");
+                return 1;
+        }
+    }
+
+    /// <summary>Takes the leading numbers, with the defaults for those not given, and leaves the buttons.</summary>
+    static int[] Numbers(ref string[] args, params int[] defaults)
+    {
+        int given = args.TakeWhile(a => int.TryParse(a, out _)).Take(defaults.Length).Count();
+        var numbers = args.Take(given).Select(int.Parse).Concat(defaults.Skip(given)).ToArray();
+        args = args.Skip(given).ToArray();
+        return numbers;
+    }
+
+    static void Race(bool rigidbody, string[] args)
+    {
+        var n = rigidbody ? Numbers(ref args, 2, 1) : Numbers(ref args, 2, 1, 0);
+        var scene = StartRace(rigidbody, n[0], n[1], rigidbody ? 0 : n[2]);
+        for (int second = 1; second <= 20; second++)
+        {
+            PlayerLoop.Run(50, 0.02f);
+            Console.WriteLine(Line(scene));
+            if (second <= args.Length) Press(args[second - 1]);
+        }
+    }
+
+    /// <summary>Sets the mode, level and horse as the game's menus would, and builds the race scene.</summary>
+    public static RaceScene StartRace(bool rigidbody, int mode, int level, int horse = 0)
+    {
+        PlayerPrefs.SetInt("Mode", mode);
+        Constants.currentlevel = level;
+        PlayerPrefs.SetInt("currenthorse", horse);
+        Constants.currenthorse = horse;
+        return RaceScene.Build(rigidbody);
+    }
+
+    static string Line(RaceScene s)
+    {
+        var anim = s.player.GetComponent<Animator>();
+        var p = s.player.transform.position;
+        float speed = s.player.GetComponent<mycontroller>()?.speed ?? s.player.GetComponent<movement>().speed;
+        string bars = string.Join(" ", s.bars.Select(b => b.gameObject.activeSelf ? b.value.ToString("F2") : "-"));
+        return $"{Time.time,5:F2}s started={Constants.gamestart} z={p.z:F2} x={p.x:F2} speed={speed} "
+            + $"run={anim.GetBool("horserun")} jump={anim.GetBool("horsejump")} easy={anim.GetBool("horseeasy")} "
+            + $"rivals=[{string.Join(" ", s.rivals.Select(r => r.transform.position.z.ToString("F1")))}] timer=\"{s.clock.text}\" "
+            + $"bar=[{bars}] hud={s.hud.activeSelf} pause={s.pausemenu.activeSelf} fail={s.failmenu.activeSelf}";
+    }
+
+    /// <summary>
+    /// Presses a button (a public handler, or Type.Handler) with SendMessage on the object that holds
+    /// it. "Tilt" tilts the device to the right, and so steers, until the next press.
+    /// </summary>
+    public static void Press(string button)
+    {
+        Console.WriteLine("press " + button);
+        Input.acceleration = Vector3.zero;
+        Input.SetAxis("Horizontal", 0);
+        if (button == "Tilt")
+        {
+            Input.acceleration = new Vector3(0.5f, 0, 0);
+            Input.SetAxis("Horizontal", 0.5f);
+            return;
+        }
+        string method = button.Split('.').Last(), type = button.Contains('.') ? button.Split('.')[0] : null;
+        foreach (var handler in handlers.Where(h => type == null || h.Name == type))
+        {
+            var holder = Object.FindObjectsOfType<Component>(true).Where(c => c.GetType() == handler).OrderBy(c => !c.gameObject.activeInHierarchy).FirstOrDefault();
+            if (holder != null && handler.GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null)
+            {
+                holder.gameObject.SendMessage(method);
+                return;
+            }
+        }
+        Console.WriteLine("no button " + button);
+    }
+}
