@@ -7,12 +7,9 @@ using Xunit;
 
 public class RaceTests : Fresh
 {
-    RaceScene s;
     mycontroller horse => s.player.GetComponent<mycontroller>();
     Animator anim => s.player.GetComponent<Animator>();
     Vector3 at => s.player.transform.position;
-
-    RaceScene Race(int mode = 2, int level = 1, int horseIndex = 0) => s = Program.StartRace(false, mode, level, horseIndex);
 
     void Put(float z) => s.player.transform.position = new Vector3(0, 0, z);
 
