@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
 /// <summary>
@@ -21,8 +22,11 @@ public static class Program
             case "rigidbody":
                 Race(args[0] == "rigidbody", args.Skip(1).ToArray());
                 return 0;
+            case "menu":
+                Menu(args.Skip(1).ToArray());
+                return 0;
             default:
-                Console.WriteLine("usage: race [mode] [level] [horse] [button ...] | rigidbody [mode] [level] [button ...]");
+                Console.WriteLine("usage: race [mode] [level] [horse] [button ...] | rigidbody [mode] [level] [button ...] | menu [coins] [button ...]");
                 return 1;
         }
     }
@@ -56,6 +60,43 @@ public static class Program
         PlayerPrefs.SetInt("currenthorse", horse);
         Constants.currenthorse = horse;
         return RaceScene.Build(rigidbody);
+    }
+
+    static void Menu(string[] args)
+    {
+        PlayerPrefs.SetInt("score", Numbers(ref args, 0)[0]);
+        var scene = MenuScene.Build();
+        PlayerLoop.Run(50, 0.02f);
+        var shown = State(scene);
+        Console.WriteLine(string.Join("\n", shown.Select(kv => kv.Key + ": " + kv.Value)));
+        foreach (var button in args)
+        {
+            Press(button);
+            PlayerLoop.Run(50, 0.02f);
+            var now = State(scene);
+            foreach (var kv in now.Where(kv => shown[kv.Key] != kv.Value)) Console.WriteLine($"  {kv.Key}: {shown[kv.Key]} -> {kv.Value}");
+            shown = now;
+        }
+    }
+
+    static System.Collections.Generic.Dictionary<string, string> State(MenuScene s)
+    {
+        var h = s.selection;
+        string Shown(params GameObject[] parts) => string.Join(" ", parts.Select(p => p.name + (p.activeSelf ? "" : "(hidden)")));
+        return new System.Collections.Generic.Dictionary<string, string>
+        {
+            ["horse"] = PlayerPrefs.GetInt("currenthorse").ToString(),
+            ["coins"] = PlayerPrefs.GetInt("score") + " " + s.score.text,
+            ["bars"] = $"stamina {s.stamina.fillAmount:F2} speed {s.speed.fillAmount:F2}",
+            ["arrows"] = Shown(h.LeftButton, h.Rightbutton),
+            ["upgrades"] = Shown(h.staminabtn, h.staminatext, h.speedbtn, h.speedtext),
+            ["maxed"] = Shown(h.upgradedstamina, h.upgradedspeed),
+            ["buy"] = Shown(s.buy.Append(s.price.gameObject).Append(s.pricebg).ToArray()) + " " + s.price.text,
+            ["panels"] = Shown(h.lessmoney, h.videopanel, h.inapppanel),
+            ["unlocks"] = $"horse1={PlayerPrefs.GetInt("unlockhorse1")} horse2={PlayerPrefs.GetInt("unlockhorse2")} levels={PlayerPrefs.GetInt("unlocklevels")}",
+            ["scene asked for"] = SceneManager.GetActiveScene().buildIndex.ToString(),
+            ["objects"] = string.Join(" ", Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null).Select(t => t.name)),
+        };
     }
 
     static string Line(RaceScene s)

@@ -7,6 +7,7 @@ public class SubMenuScript : MonoBehaviour {
 	Slider slider;
 	// Use this for initialization
 	void Start () {
+		slider = GetComponent<Slider> ();
 		// Hide Next on a mode's last level: 30 in mode 2, 6 in mode 3, 10 in mode 4.
 		if (PlayerPrefs.GetInt ("Mode") == 2 && Constants.currentlevel == 30 && gameObject.name.Contains ("Next")) {
 			GameObject.Find ("Next").SetActive (false);
@@ -92,6 +93,8 @@ public class SubMenuScript : MonoBehaviour {
 		Destroy (GameObject.FindGameObjectWithTag ("Loading").gameObject);
 	}
 	public void InvokeHorseSelection(){
+		Destroy (GameObject.FindGameObjectWithTag ("MainMenu").gameObject);
+		GameObject.Instantiate (Resources.Load ("Menu/HorseSelection"));
 	}
 
 	public void sliderChange(){
