@@ -25,8 +25,14 @@ public static class Program
             case "menu":
                 Menu(args.Skip(1).ToArray());
                 return 0;
+            case "bus":
+                Bus(args.Skip(1).ToArray());
+                return 0;
+            case "grid":
+                Grid(args.Skip(1).ToArray());
+                return 0;
             default:
-                Console.WriteLine("usage: race [mode] [level] [horse] [button ...] | rigidbody [mode] [level] [button ...] | menu [coins] [button ...]");
+                Console.WriteLine("usage: race [mode] [level] [horse] [button ...] | rigidbody [mode] [level] [button ...] | menu [coins] [button ...] | bus [waypoints] | grid [seconds]");
                 return 1;
         }
     }
@@ -76,6 +82,32 @@ public static class Program
             var now = State(scene);
             foreach (var kv in now.Where(kv => shown[kv.Key] != kv.Value)) Console.WriteLine($"  {kv.Key}: {shown[kv.Key]} -> {kv.Value}");
             shown = now;
+        }
+    }
+
+    /// <summary>The bus arrives one second in; runs until the passenger's walk ends, or a minute.</summary>
+    static void Bus(string[] args)
+    {
+        var scene = BusScene.Build();
+        var p = scene.controller;
+        for (int second = 1; second <= 60 && (second <= 2 || p.inSideBus); second++)
+        {
+            if (second == 2) scene.Arrive(Numbers(ref args, 7)[0]);
+            PlayerLoop.Run(50, 0.02f);
+            Console.WriteLine($"{Time.time,5:F2}s waypoint={p.currentWaypoint} at={p.transform.position} aniSpeed={scene.passenger.GetComponent<Animator>().GetFloat("aniSpeed")} "
+                + $"kinematic={scene.passenger.GetComponent<Rigidbody>().isKinematic} inSideBus={p.inSideBus}");
+        }
+    }
+
+    static void Grid(string[] args)
+    {
+        var scene = GridScene.Build();
+        for (int second = 1; second <= Numbers(ref args, 10)[0]; second++)
+        {
+            PlayerLoop.Run(50, 0.02f);
+            var faces = scene.grid.faces;
+            int blue = Array.FindIndex(faces, f => f.color == Color.blue);
+            Console.WriteLine($"{Time.time,5:F2}s at={scene.mover.transform.position} blue face={blue} centre={scene.Centre(faces[blue])} blue faces={faces.Count(f => f.color == Color.blue)}");
         }
     }
 
