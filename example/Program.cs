@@ -145,13 +145,14 @@ public static class Program
 
     /// <summary>
     /// Presses a button (a public handler, or Type.Handler) with SendMessage on the object that holds
-    /// it. "Tilt" tilts the device to the right, and so steers, until the next press.
+    /// it. "Tilt" tilts the device to the right, and so steers, until the next press; "-" presses nothing.
     /// </summary>
     public static void Press(string button)
     {
-        Console.WriteLine("press " + button);
         Input.acceleration = Vector3.zero;
         Input.SetAxis("Horizontal", 0);
+        if (button == "-") return;
+        Console.WriteLine("press " + button);
         if (button == "Tilt")
         {
             Input.acceleration = new Vector3(0.5f, 0, 0);
