@@ -101,8 +101,9 @@ public static class Program
 
     static void Grid(string[] args)
     {
+        int seconds = Numbers(ref args, 10)[0];
         var scene = GridScene.Build();
-        for (int second = 1; second <= Numbers(ref args, 10)[0]; second++)
+        for (int second = 1; second <= seconds; second++)
         {
             PlayerLoop.Run(50, 0.02f);
             var faces = scene.grid.faces;
