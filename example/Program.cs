@@ -160,10 +160,12 @@ public static class Program
             Input.SetAxis("Horizontal", 0.5f);
             return;
         }
-        string method = button.Split('.').Last(), type = button.Contains('.') ? button.Split('.')[0] : null;
+        var parts = button.Split('.');
+        string method = parts[^1], type = parts.Length > 1 ? parts[0] : null;
+        var scripts = Object.FindObjectsOfType<Component>(true).OrderBy(c => !c.gameObject.activeInHierarchy).ToList();
         foreach (var handler in handlers.Where(h => type == null || h.Name == type))
         {
-            var holder = Object.FindObjectsOfType<Component>(true).Where(c => c.GetType() == handler).OrderBy(c => !c.gameObject.activeInHierarchy).FirstOrDefault();
+            var holder = scripts.FirstOrDefault(c => c.GetType() == handler);
             if (holder != null && handler.GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null)
             {
                 holder.gameObject.SendMessage(method);

@@ -263,7 +263,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.LoadScene(-1);
         }
 
-        static List<MonoBehaviour> Live() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+        static List<MonoBehaviour> Live() => Object.FindObjectsOfType<MonoBehaviour>().ToList();
 
         static void Each(string method)
         {

@@ -96,8 +96,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(BoxCollider, BoxCollider)> contacts = new HashSet<(BoxCollider, BoxCollider)>();
 
-        internal static IEnumerable<BoxCollider> Boxes() =>
-            PlayerLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<BoxCollider>().Where(b => b.enabled);
+        internal static IEnumerable<BoxCollider> Boxes() => Object.FindObjectsOfType<BoxCollider>().Where(b => b.enabled);
 
         internal static bool Overlap(Vector3 minA, Vector3 maxA, Vector3 minB, Vector3 maxB) =>
             minA.x < maxB.x && minB.x < maxA.x && minA.y < maxB.y && minB.y < maxA.y && minA.z < maxB.z && minB.z < maxA.z;
@@ -138,7 +137,7 @@ namespace UnityEngine
         /// <summary>One physics step: moves the free bodies, then sends Enter, Stay and Exit to both sides.</summary>
         internal static void Step()
         {
-            foreach (var body in PlayerLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().Where(r => !r.isKinematic))
+            foreach (var body in Object.FindObjectsOfType<Rigidbody>().Where(r => !r.isKinematic))
             {
                 body.transform.position += body.velocity * Time.deltaTime;
             }
