@@ -107,10 +107,11 @@ public class RaceScene
             var rival = Make("Rival " + i, "otherhorse" + i, new Vector3(x, 0, 0));
             rival.AddComponent<Animator>();
             Box(rival, new Vector3(0, 0.81f, 0.741f), new Vector3(0.5f, 1.6f, 1.9f));
-            rival.AddComponent<SWS.splineMove>();
+            var spline = rival.AddComponent<SWS.splineMove>();
             var ai = rival.AddComponent<AIManager>();
-            ai.speed = 9;
+            ai.speed = spline.speed = 9;
             ai.points = Enumerable.Range(1, 6).Select(k => Box(Make("Waypoint", "point", new Vector3(x, 0, 25 * k)), Vector3.up, new Vector3(1, 2, 1), true).gameObject).ToArray();
+            spline.path = ai.points.Select(p => p.transform).ToArray();
             return rival;
         }).ToArray();
         Box(Make("Rival jump", "jump", new Vector3(5.25f, 0, 100)), Vector3.up, new Vector3(5, 2, 1), true);

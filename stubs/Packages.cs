@@ -1,16 +1,34 @@
 // Stand-ins for the outside packages and services that the scripts call: the spline mover (SWS),
+// which moves straight from point to point of its path (no curves or loop modes),
 // the standard assets' follow camera and motion blur, and the ad service (AdsScript), which is not
 // rebuilt and shows no ad.
 using UnityEngine;
 
 namespace SWS
 {
-    /// <summary>Moves its object along a path; this stand-in records that the move has begun.</summary>
+    /// <summary>
+    /// Moves its object along a path: once StartMove is called, straight toward each point in turn at
+    /// its speed (game time), facing it, and stops at the last.
+    /// </summary>
     public class splineMove : MonoBehaviour
     {
         public bool onStart;
-        public bool moving { get; private set; }
+        public Transform[] path = new Transform[0];
+        public float speed;
+        bool moving;
+        int next;
+
         public void StartMove() => moving = true;
+
+        void Update()
+        {
+            if (!moving || next >= path.Length) return;
+            Vector3 to = path[next].position - transform.position;
+            float step = speed * Time.deltaTime;
+            if (to.magnitude > 1e-5f) transform.LookAt(path[next].position);
+            if (step >= to.magnitude) transform.position = path[next++].position;
+            else transform.position += to.normalized * step;
+        }
     }
 }
 

@@ -243,13 +243,20 @@ public class RaceTests : Fresh
     [Theory]
     [InlineData(2, 13)]
     [InlineData(3, 1)]
-    public void SplineLevelsStartTheSplineMoveInstead(int mode, int level)
+    public void SplineLevelsRunTheRivalsAlongTheSplinePath(int mode, int level)
     {
         Race(mode, level);
-        Seconds(3);
-        var spline = s.rivals[0].GetComponent<SWS.splineMove>();
-        Assert.True(spline.onStart && spline.moving);
-        Assert.Equal(0, s.rivals[0].transform.position.z);
+        var rival = s.rivals[0].transform;
+        // Fast enough to reach its last point before the player's race ends.
+        rival.GetComponent<SWS.splineMove>().speed = 40;
+        Seconds(2);
+        Assert.False(Constants.gamestart);
+        Assert.Equal(0, rival.position.z);
+        Seconds(2);
+        Assert.True(rival.GetComponent<SWS.splineMove>().onStart);
+        Assert.InRange(rival.position.z, 10, 149);
+        Seconds(5);
+        Assert.Equal(new Vector3(3, 0, 150), rival.position);
     }
 
     [Fact]
