@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -49,13 +50,28 @@ public static class Program
     static void Race(bool rigidbody, string[] args)
     {
         var n = rigidbody ? Numbers(ref args, 2, 1) : Numbers(ref args, 2, 1, 0);
-        var scene = StartRace(rigidbody, n[0], n[1], rigidbody ? 0 : n[2]);
+        Play(StartRace(rigidbody, n[0], n[1], rigidbody ? 0 : n[2]), rigidbody, new Queue<string>(args));
+    }
+
+    /// <summary>Runs the scene and presses the buttons; when a press loads a scene, goes on in that one.</summary>
+    static void Play(object scene, bool rigidbody, Queue<string> buttons)
+    {
+        while (scene != null)
+        {
+            scene = scene is RaceScene race ? RunRace(race, rigidbody, buttons) : RunMenu((MenuScene)scene, rigidbody, buttons);
+        }
+    }
+
+    /// <summary>Prints the race each second for 20 seconds, pressing a button after each.</summary>
+    static object RunRace(RaceScene scene, bool rigidbody, Queue<string> buttons)
+    {
         for (int second = 1; second <= 20; second++)
         {
             PlayerLoop.Run(50, 0.02f);
             Console.WriteLine(Line(scene));
-            if (second <= args.Length) Press(args[second - 1]);
+            if (buttons.Count > 0 && Press(buttons.Dequeue(), rigidbody) is { } loaded) return loaded;
         }
+        return null;
     }
 
     /// <summary>Sets the mode, level and horse as the game's menus would, and builds the race scene.</summary>
@@ -71,18 +87,24 @@ public static class Program
     static void Menu(string[] args)
     {
         PlayerPrefs.SetInt("score", Numbers(ref args, 0)[0]);
-        var scene = MenuScene.Build();
+        Play(MenuScene.Build(), false, new Queue<string>(args));
+    }
+
+    /// <summary>Prints what the menu scene shows, then what changed after each button.</summary>
+    static object RunMenu(MenuScene scene, bool rigidbody, Queue<string> buttons)
+    {
         PlayerLoop.Run(50, 0.02f);
         var shown = State(scene);
         Console.WriteLine(string.Join("\n", shown.Select(kv => kv.Key + ": " + kv.Value)));
-        foreach (var button in args)
+        while (buttons.Count > 0)
         {
-            Press(button);
+            if (Press(buttons.Dequeue(), rigidbody) is { } loaded) return loaded;
             PlayerLoop.Run(50, 0.02f);
             var now = State(scene);
             foreach (var kv in now.Where(kv => shown[kv.Key] != kv.Value)) Console.WriteLine($"  {kv.Key}: {shown[kv.Key]} -> {kv.Value}");
             shown = now;
         }
+        return null;
     }
 
     /// <summary>The bus arrives one second in; runs until the passenger's walk ends, or a minute.</summary>
@@ -112,11 +134,11 @@ public static class Program
         }
     }
 
-    static System.Collections.Generic.Dictionary<string, string> State(MenuScene s)
+    static Dictionary<string, string> State(MenuScene s)
     {
         var h = s.selection;
         string Shown(params GameObject[] parts) => string.Join(" ", parts.Select(p => p.name + (p.activeSelf ? "" : "(hidden)")));
-        return new System.Collections.Generic.Dictionary<string, string>
+        return new Dictionary<string, string>
         {
             ["horse"] = PlayerPrefs.GetInt("currenthorse").ToString(),
             ["coins"] = PlayerPrefs.GetInt("score") + " " + s.score.text,
@@ -127,7 +149,6 @@ public static class Program
             ["buy"] = Shown(s.buy.Append(s.price.gameObject).Append(s.pricebg).ToArray()) + " " + s.price.text,
             ["panels"] = Shown(h.lessmoney, h.videopanel, h.inapppanel),
             ["unlocks"] = $"horse1={PlayerPrefs.GetInt("unlockhorse1")} horse2={PlayerPrefs.GetInt("unlockhorse2")} levels={PlayerPrefs.GetInt("unlocklevels")}",
-            ["scene asked for"] = SceneManager.GetActiveScene().buildIndex.ToString(),
             ["objects"] = string.Join(" ", Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null).Select(t => t.name)),
         };
     }
@@ -142,6 +163,21 @@ public static class Program
             + $"run={anim.GetBool("horserun")} jump={anim.GetBool("horsejump")} easy={anim.GetBool("horseeasy")} "
             + $"rivals=[{string.Join(" ", s.rivals.Select(r => r.transform.position.z.ToString("F1")))}] timer=\"{s.clock.text}\" "
             + $"bar=[{bars}] hud={s.hud.activeSelf} pause={s.pausemenu.activeSelf} fail={s.failmenu.activeSelf}";
+    }
+
+    /// <summary>
+    /// Presses the button, then does the engine's part when it asked for a scene: empties the old
+    /// scene (the prefs and statics stay) and builds the one asked for. Gives the new scene, or null.
+    /// </summary>
+    public static object Press(string button, bool rigidbody)
+    {
+        Press(button);
+        int index = SceneManager.requested;
+        if (index < 0) return null;
+        Console.WriteLine("load scene " + index);
+        PlayerLoop.Clear();
+        SceneManager.Loaded(index);
+        return index == 0 ? MenuScene.Build() : RaceScene.Build(rigidbody);
     }
 
     /// <summary>

@@ -61,7 +61,10 @@ public class RaceScene
         s.pausemenu = Make("Pause menu", active: false);
         Make("Resume", parent: s.pausemenu).AddComponent<SubMenuScript>();
         s.failmenu = Make("Fail menu", active: false);
-        Make("Restart", parent: s.failmenu).AddComponent<SubMenuScript>();
+        foreach (var name in new[] { "Restart", "Next", "Menu", "UpGrade" })
+        {
+            Make(name, parent: s.failmenu).AddComponent<SubMenuScript>();
+        }
         var manager = Make("GameManager").AddComponent<GameManager>();
         manager.hudmenu = s.hud;
         manager.pausemenu = s.pausemenu;

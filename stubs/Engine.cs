@@ -260,7 +260,7 @@ namespace UnityEngine
             Time.time = Time.deltaTime = 0;
             Time.timeScale = 1;
             Input.Clear();
-            SceneManagement.SceneManager.LoadScene(-1);
+            SceneManagement.SceneManager.Loaded(-1);
         }
 
         static List<MonoBehaviour> Live() => Object.FindObjectsOfType<MonoBehaviour>().ToList();

@@ -134,11 +134,19 @@ namespace UnityEngine.SceneManagement
 {
     public record struct Scene(int buildIndex);
 
-    /// <summary>Loads nothing: it keeps the scene asked for, for the host to read (-1 for none).</summary>
+    /// <summary>Loads nothing itself: it keeps the scene asked for until the host has built it (-1 for none).</summary>
     public static class SceneManager
     {
         static Scene active = new Scene(-1);
-        public static void LoadScene(int sceneBuildIndex) => active = new Scene(sceneBuildIndex);
+        public static int requested { get; private set; } = -1;
+        public static void LoadScene(int sceneBuildIndex) => requested = sceneBuildIndex;
         public static Scene GetActiveScene() => active;
+
+        /// <summary>Called by the host once it has built the scene with this index (-1: none).</summary>
+        public static void Loaded(int buildIndex)
+        {
+            active = new Scene(buildIndex);
+            requested = -1;
+        }
     }
 }

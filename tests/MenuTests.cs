@@ -119,16 +119,6 @@ public class MenuTests : Fresh
         Assert.False(Constants.next);
     }
 
-    [Fact]
-    public void MainSceneOpensTheHorseSelectionAfterUpgrade()
-    {
-        Constants.upgrade = true;
-        Menu();
-        Assert.False(Exists("MainMenu"));
-        Assert.True(Exists("HorseSelection(Clone)"));
-        Assert.False(Constants.upgrade);
-    }
-
     [Theory]
     [InlineData(2, 30, false)]
     [InlineData(2, 29, true)]
@@ -155,25 +145,39 @@ public class MenuTests : Fresh
     }
 
     [Fact]
-    public void RaceMenuButtonsAskForTheirScenes()
+    public void MenuAsksForTheMainSceneBehindTheLoadingScreen()
     {
-        PlayerPrefs.SetInt("Mode", 3);
-        Constants.currentlevel = 2;
         Menu();
-        Press("SubMenuScript.Next");
-        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
-        Assert.Equal(3, Constants.currentlevel);
-        Assert.True(Constants.next && Exists("Loading(Clone)"));
+        Press("Menu");
+        Assert.Equal(0, SceneManager.requested);
+        Assert.True(Exists("MainMenu(Clone)") && Exists("Loading(Clone)"));
         Seconds(4);
         Assert.False(Exists("Loading(Clone)"));
-        Press("Menu");
+    }
+
+    [Fact]
+    public void FailMenuButtonsLoadTheirScenes()
+    {
+        var race = Program.StartRace(false, 2, 1);
+        Seconds(18);
+        Assert.True(race.failmenu.activeSelf);
+        race = (RaceScene)Program.Press("Restart", false);
+        Seconds(1);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(race.failmenu.activeSelf);
+        Assert.Equal((1, 1), (Time.timeScale, Constants.currentlevel));
+        Assert.InRange(race.player.transform.position.z, 1, 3);
+        Seconds(17);
+        race = (RaceScene)Program.Press("Next", false);
+        Seconds(0.1f);
+        Assert.Equal(2, Constants.currentlevel);
+        Assert.Equal(GameManager.Instance.levelspeed[1].horsespeed1, race.rivals[0].GetComponent<AIManager>().speed);
+        Seconds(18);
+        Assert.IsType<MenuScene>(Program.Press("UpGrade", false));
+        Seconds(0.1f);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        Assert.True(Exists("MainMenu(Clone)"));
-        Press("Restart");
-        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
-        Press("UpGrade");
-        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        Assert.True(Constants.upgrade);
+        Assert.False(Exists("MainMenu"));
+        Assert.True(Exists("HorseSelection(Clone)"));
     }
 
     [Fact]
