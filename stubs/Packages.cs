@@ -25,7 +25,7 @@ namespace SWS
             if (!moving || next >= path.Length) return;
             Vector3 to = path[next].position - transform.position;
             float step = speed * Time.deltaTime;
-            if (to.magnitude > 1e-5f) transform.LookAt(path[next].position);
+            transform.LookAt(path[next].position);
             if (step >= to.magnitude) transform.position = path[next++].position;
             else transform.position += to.normalized * step;
         }
