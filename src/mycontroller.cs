@@ -384,9 +384,8 @@ public class mycontroller : MonoBehaviour
 
         if (hit.gameObject.tag == "banner")
         {
-            // Destroy takes effect at the end of the frame, so the force below still reaches the
-            // object.
-            Destroy(hit.gameObject.GetComponent<Cloth>().gameObject);
+            // Only the Cloth goes; the banner stays and takes the force below.
+            Destroy(hit.gameObject.GetComponent<Cloth>());
             hit.gameObject.GetComponent<Rigidbody>().AddForce(Vector3.forward * 1 * Time.deltaTime);
         }
         // Hits from above end here, so the ground is never pushed. The Rectangle and hurdle checks
@@ -524,7 +523,10 @@ public class mycontroller : MonoBehaviour
             if (Constants.collided)
             {
                 speed = 5;
-                Invoke("finishcollided", 2f);
+                if (!IsInvoking("finishcollided"))
+                {
+                    Invoke("finishcollided", 2f);
+                }
             }
             // This runs after the collision check, so a boost overrides the slowdown in the same
             // frame.

@@ -116,13 +116,14 @@ public class RaceTests : Fresh
     }
 
     [Fact]
-    public void BannersAreDestroyedAndBodiesButNotRailingsPushed()
+    public void BannersLoseTheirClothAndBodiesButNotRailingsArePushed()
     {
         Race();
         Seconds(3);
         Put(38);
         Seconds(0.2f);
-        Assert.False(s.banner);
+        Assert.Null(s.banner.GetComponent<Cloth>());
+        Assert.True(s.banner.GetComponent<Rigidbody>().velocity.z > 0);
         Put(118);
         Seconds(0.1f);
         var crate = s.crate.GetComponent<Rigidbody>();
