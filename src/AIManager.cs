@@ -4,34 +4,34 @@ public class AIManager : MonoBehaviour
 {
 	private void Start()
 	{
-		this.currentpoint = 0;
-		this.entertrigger = false;
-		this.myanim = base.gameObject.GetComponent<Animator>();
-		if (base.gameObject.tag == "otherhorse1")
+		currentpoint = 0;
+		entertrigger = false;
+		myanim = gameObject.GetComponent<Animator>();
+		if (gameObject.tag == "otherhorse1")
 		{
 			// Levels are 1-based, so level 1 reads levelspeed[0].
-			this.speed = GameManager.Instance.levelspeed[Constants.currentlevel - 1].horsespeed1;
+			speed = GameManager.Instance.levelspeed[Constants.currentlevel - 1].horsespeed1;
 		}
-		if (base.gameObject.tag == "otherhorse2")
+		if (gameObject.tag == "otherhorse2")
 		{
-			this.speed = GameManager.Instance.levelspeed[Constants.currentlevel - 1].horsespeed2;
+			speed = GameManager.Instance.levelspeed[Constants.currentlevel - 1].horsespeed2;
 		}
 		// Below level 11, otherhorse3 keeps the speed set on the component.
-		if (Constants.currentlevel >= 11 && base.gameObject.tag == "otherhorse3")
+		if (Constants.currentlevel >= 11 && gameObject.tag == "otherhorse3")
 		{
-			this.speed = GameManager.Instance.levelspeed[Constants.currentlevel - 1].horsespeed3;
+			speed = GameManager.Instance.levelspeed[Constants.currentlevel - 1].horsespeed3;
 		}
-		if (base.gameObject.tag == "otherhorse4")
+		if (gameObject.tag == "otherhorse4")
 		{
-			this.speed = GameManager.Instance.levelspeed[Constants.currentlevel - 1].horsespeed4;
+			speed = GameManager.Instance.levelspeed[Constants.currentlevel - 1].horsespeed4;
 		}
 	}
 
 	private void Update()
 	{
-		if (Constants.gamestart && !this.entertrigger)
+		if (Constants.gamestart && !entertrigger)
 		{
-			this.myanim.SetBool("sprint", true);
+			myanim.SetBool("sprint", true);
 		}
 		if (Constants.gamestart && PlayerPrefs.GetInt("Mode") != 3)
 		{
@@ -39,83 +39,83 @@ public class AIManager : MonoBehaviour
 			if (Constants.currentlevel != 13 && Constants.currentlevel != 23 && Constants.currentlevel != 25 && Constants.currentlevel != 27)
 			{
 				// After the last waypoint the horse stops moving and turning.
-				if (this.currentpoint < this.points.Length)
+				if (currentpoint < points.Length)
 				{
-					base.transform.Translate(Vector3.forward * this.speed * Time.deltaTime);
+					transform.Translate(Vector3.forward * speed * Time.deltaTime);
 				}
-				if (this.currentpoint < this.points.Length)
+				if (currentpoint < points.Length)
 				{
-					base.transform.LookAt(this.points[this.currentpoint].transform.position);
+					transform.LookAt(points[currentpoint].transform.position);
 				}
 			}
 			if (Constants.currentlevel == 13 || Constants.currentlevel == 23 || Constants.currentlevel == 25 || Constants.currentlevel == 27)
 			{
 				// onStart makes sure StartMove is called only once.
-				if (!base.GetComponent<SWS.splineMove>().onStart)
+				if (!GetComponent<SWS.splineMove>().onStart)
 				{
-					base.GetComponent<SWS.splineMove>().onStart = true;
-					base.GetComponent<SWS.splineMove>().StartMove();
+					GetComponent<SWS.splineMove>().onStart = true;
+					GetComponent<SWS.splineMove>().StartMove();
 				}
 			}
 		}
-		if (Constants.gamestart && PlayerPrefs.GetInt("Mode") == 3 && !base.GetComponent<SWS.splineMove>().onStart)
+		if (Constants.gamestart && PlayerPrefs.GetInt("Mode") == 3 && !GetComponent<SWS.splineMove>().onStart)
 		{
-			base.GetComponent<SWS.splineMove>().onStart = true;
-			base.GetComponent<SWS.splineMove>().StartMove();
+			GetComponent<SWS.splineMove>().onStart = true;
+			GetComponent<SWS.splineMove>().StartMove();
 		}
 	}
 
 	private void OnTriggerEnter(Collider other)
 	{
-		this.entertrigger = true;
+		entertrigger = true;
 		// The once flag ignores further point hits for 2 seconds after one counts, so a single
 		// waypoint can't advance currentpoint twice.
-		if (other.gameObject.tag == "point" && this.once)
+		if (other.gameObject.tag == "point" && once)
 		{
-			Debug.Log("cureentpoint" + this.currentpoint);
-			this.currentpoint++;
-			if (!base.IsInvoking("OnceFalse"))
+			Debug.Log("cureentpoint" + currentpoint);
+			currentpoint++;
+			if (!IsInvoking("OnceFalse"))
 			{
-				base.Invoke("OnceFalse", 2f);
+				Invoke("OnceFalse", 2f);
 			}
-			this.once = false;
+			once = false;
 		}
 		if (other.gameObject.tag == "jump")
 		{
 			// The collider center is raised while jumping; JumpFalse sets it back after 0.8
 			// seconds.
-			base.GetComponent<BoxCollider>().center = new Vector3(0f, 1.8f, 0.741f);
-			if (this.myanim.GetBool("sprint"))
+			GetComponent<BoxCollider>().center = new Vector3(0f, 1.8f, 0.741f);
+			if (myanim.GetBool("sprint"))
 			{
-				this.myanim.SetBool("sprint", false);
+				myanim.SetBool("sprint", false);
 			}
-			if (!this.myanim.GetBool("jump"))
+			if (!myanim.GetBool("jump"))
 			{
-				this.myanim.SetBool("jump", true);
+				myanim.SetBool("jump", true);
 			}
-			if (!base.IsInvoking("JumpFalse"))
+			if (!IsInvoking("JumpFalse"))
 			{
-				base.Invoke("JumpFalse", 0.8f);
+				Invoke("JumpFalse", 0.8f);
 			}
 		}
 	}
 
 	private void OnTriggerExit(Collider other)
 	{
-		this.entertrigger = false;
+		entertrigger = false;
 	}
 
 	private void JumpFalse()
 	{
 		Debug.Log("jumpfalse");
-		this.myanim.SetBool("sprint", true);
-		this.myanim.SetBool("jump", false);
-		base.GetComponent<BoxCollider>().center = new Vector3(0f, 0.81f, 0.741f);
+		myanim.SetBool("sprint", true);
+		myanim.SetBool("jump", false);
+		GetComponent<BoxCollider>().center = new Vector3(0f, 0.81f, 0.741f);
 	}
 
 	private void OnceFalse()
 	{
-		this.once = true;
+		once = true;
 	}
 
 	public GameObject[] points;
