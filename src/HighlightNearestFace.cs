@@ -53,13 +53,12 @@ public class HighlightNearestFace : MonoBehaviour
         if (nearest != null)
             target.SetFaceColor(nearest, Color.white);
 
-        int l = target.faces.Length;
         float dist = Mathf.Infinity;
         // Seeding with the first face needs at least one face.
         nearest = target.faces[0];
 
         // find new nearest face
-        for (int i = 0; i < l; i++)
+        for (int i = 0; i < target.faces.Length; i++)
         {
             float d = Vector3.Distance(pos, FaceCenter(target, target.faces[i]));
 
@@ -93,9 +92,9 @@ public class HighlightNearestFace : MonoBehaviour
         }
         int length = face.distinctIndices.Length;
 
-        c.x /= (float)length;
-        c.y /= (float)length;
-        c.z /= (float)length;
+        c.x /= length;
+        c.y /= length;
+        c.z /= length;
 
         return c;
     }

@@ -17,9 +17,6 @@ public class jump : MonoBehaviour
         // per second.
         if (mycontroller.once)
         {
-            float move = Input.GetAxis("Vertical");
-            move = 1;
-
             transform.Translate(Vector3.forward * Constants.jumpspeed * Time.deltaTime);
 
 

@@ -67,17 +67,15 @@ public class movement : MonoBehaviour
         moveVertical = Input.GetAxis("Vertical");
         // The vertical axis is overwritten, so forward motion never depends on keys.
         moveVertical = 1;
-        Vector3 movement = new Vector3(0, 0, moveVertical); ;
-        Vector3 movement1 = new Vector3(moveHorizontal, 0, 0);
-        Debug.Log(movement1.x);
+        Debug.Log(moveHorizontal);
         // Inside FixedUpdate, deltaTime is the fixed step, e.g. speed 8 × 0.02 = 0.16 units per
         // step.
         transform.Translate(Vector3.forward * speed * Time.deltaTime);
         lastrot.y = transform.localEulerAngles.y;
-        if (movement1.x != 0)
+        if (moveHorizontal != 0)
         {
             // Half a degree per step at full input, e.g. 25 degrees per second at a 0.02 s step.
-            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y + movement1.x * .5f, transform.localEulerAngles.z);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y + moveHorizontal * .5f, transform.localEulerAngles.z);
         }
         Jump();
         GetInput();
