@@ -22,7 +22,7 @@ public static class Constants
     public static bool tutorial;
     public static bool posequal;
     public static bool collided;
-    public static bool jumraycast;
+    public static bool jumpraycast;
     public static bool jumped;
     public static bool playerwin;
     public static bool opponentwin;

@@ -16,8 +16,8 @@ public class PassengerController : MonoBehaviour
 
     List<Transform> wayPoints;
     Vector3 initRotation;
-    int pessengerCount;
-    float deley = 1;
+    int passengerCount;
+    float delay = 1;
 
     // Start is called before the first frame update
     void Start()
@@ -81,9 +81,9 @@ public class PassengerController : MonoBehaviour
                 anim.SetFloat("aniSpeed", 0f);
             }
         }
-        if (deley >= 0)
+        if (delay >= 0)
         {
-            deley -= Time.deltaTime;
+            delay -= Time.deltaTime;
         }
 
     }
@@ -103,12 +103,12 @@ public class PassengerController : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        // deley resets to 1 on each advance and must fall to 0.5 again. That gives about half a
+        // delay resets to 1 on each advance and must fall to 0.5 again. That gives about half a
         // second between steps, so one collider cannot count twice.
-        if (col.gameObject.CompareTag("wayPoint") && deley <= 0.5 && inSideBus)
+        if (col.gameObject.CompareTag("wayPoint") && delay <= 0.5 && inSideBus)
         {
             currentWaypoint++;
-            deley = 1;
+            delay = 1;
         }
         if (col.gameObject.CompareTag("wayPoint") && outsideBus)
         {

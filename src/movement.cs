@@ -15,7 +15,7 @@ public class movement : MonoBehaviour
     private GameObject dust;
     private GameObject mycam;
     private GameObject warp;
-    private GameObject postoreeach;
+    private GameObject postoreach;
     private float startTouchPosition;
     private float endTouchPosition;
     private AudioSource run;
@@ -41,7 +41,7 @@ public class movement : MonoBehaviour
         }
         if (PlayerPrefs.GetInt("Mode") != 1)
         {
-            postoreeach = GameObject.FindGameObjectWithTag("postoreach");
+            postoreach = GameObject.FindGameObjectWithTag("postoreach");
             warp = GameObject.FindGameObjectWithTag("warp");
             warp.SetActive(false);
         }
@@ -167,9 +167,9 @@ public class movement : MonoBehaviour
             // and the idle animation.
             if (Constants.posequal)
             {
-                if (gameObject.transform.position.z <= postoreeach.transform.position.z)
+                if (gameObject.transform.position.z <= postoreach.transform.position.z)
                 {
-                    transform.position = new Vector3(transform.position.x, transform.position.y, postoreeach.transform.position.z);
+                    transform.position = new Vector3(transform.position.x, transform.position.y, postoreach.transform.position.z);
                     speed = 0;
                     horseanim.SetBool("horsewalk", false);
                     if (horseanim.GetBool("idle") == false)
@@ -181,7 +181,7 @@ public class movement : MonoBehaviour
             }
             if (!Constants.gamestart)
             {
-                if (gameObject.transform.position.z <= postoreeach.transform.position.z)
+                if (gameObject.transform.position.z <= postoreach.transform.position.z)
                 {
 
                 }
@@ -193,9 +193,9 @@ public class movement : MonoBehaviour
             {
                 if (Constants.posequal)
                 {
-                    if (gameObject.transform.position.z <= postoreeach.transform.position.z)
+                    if (gameObject.transform.position.z <= postoreach.transform.position.z)
                     {
-                        transform.position = new Vector3(transform.position.x, transform.position.y, postoreeach.transform.position.z);
+                        transform.position = new Vector3(transform.position.x, transform.position.y, postoreach.transform.position.z);
                     }
                 }
                 // Speed is reset to 7 only when run was off. A collision slowdown is not

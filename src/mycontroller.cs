@@ -5,7 +5,7 @@ using UnityStandardAssets.ImageEffects;
 [RequireComponent(typeof(CharacterController))]
 public class mycontroller : MonoBehaviour
 {
-    private GameObject postoreeach;
+    private GameObject postoreach;
     private GameObject warp;
     public float speed = 3f;
     public float rotateSpeed = 1f;
@@ -41,7 +41,7 @@ public class mycontroller : MonoBehaviour
         mybox = GetComponent<BoxCollider>();
         mybox.enabled = false;
         myanim = GetComponent<Animator>();
-        postoreeach = GameObject.FindGameObjectWithTag("postoreach");
+        postoreach = GameObject.FindGameObjectWithTag("postoreach");
         mycam.transform.GetChild(0).GetComponent<MotionBlur>().enabled = false;
         warp = GameObject.FindGameObjectWithTag("warp");
         warp.SetActive(false);
@@ -54,7 +54,7 @@ public class mycontroller : MonoBehaviour
         // Outside mode 4, reaching the marker's z sets posequal once.
         if (PlayerPrefs.GetInt("Mode") != 4)
         {
-            if (gameObject.transform.position.z >= postoreeach.transform.position.z && Constants.posequal == false)
+            if (gameObject.transform.position.z >= postoreach.transform.position.z && Constants.posequal == false)
             {
                 Constants.posequal = true;
             }
@@ -106,7 +106,7 @@ public class mycontroller : MonoBehaviour
         }
         if (PlayerPrefs.GetInt("Mode") != 4)
         {
-            if (gameObject.transform.position.z >= postoreeach.transform.position.z && Constants.gamestart == false)
+            if (gameObject.transform.position.z >= postoreach.transform.position.z && Constants.gamestart == false)
             {
                 if (myanim.GetBool("horsewalk") == true)
                 {
@@ -120,14 +120,14 @@ public class mycontroller : MonoBehaviour
             }
             if (Constants.posequal)
             {
-                if (gameObject.transform.position.z <= postoreeach.transform.position.z)
+                if (gameObject.transform.position.z <= postoreach.transform.position.z)
                 {
-                    gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, postoreeach.transform.position.z);
+                    gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, postoreach.transform.position.z);
                 }
             }
         }
        
-        // Side rays reach 2 units and the forward ray 10. A railing hit flags jumraycast, and a
+        // Side rays reach 2 units and the forward ray 10. A railing hit flags jumpraycast, and a
         // side hit also restores the controller if it is off.
         if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.left), out hit, 2f))
         {
@@ -136,7 +136,7 @@ public class mycontroller : MonoBehaviour
             if (hit.transform.tag == "leftrailing" || hit.transform.tag == "rightrailing")
             {
                 Debug.Log("constant.drad" + Constants.drag);
-                Constants.jumraycast = true;
+                Constants.jumpraycast = true;
                 if (GetComponent<CharacterController>().enabled == false)
                 {
                     Debug.Log("isnotenabled");
@@ -155,7 +155,7 @@ public class mycontroller : MonoBehaviour
             if (hit.transform.tag == "leftrailing" || hit.transform.tag == "rightrailing")
             {
                 Debug.Log("constant.drad" + Constants.drag);
-                Constants.jumraycast = true;
+                Constants.jumpraycast = true;
                 if (GetComponent<CharacterController>().enabled == false)
                 {
                     Debug.Log("isnotenabled");
@@ -172,7 +172,7 @@ public class mycontroller : MonoBehaviour
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 10, Color.white);
             if (hit.transform.tag == "leftrailing" || hit.transform.tag == "rightrailing")
             {
-                Constants.jumraycast = true;
+                Constants.jumpraycast = true;
             }
             else
             {
@@ -181,7 +181,7 @@ public class mycontroller : MonoBehaviour
 
         // A jump next to a railing only plays sound and animation and keeps the controller on. The
         // flag clears 0.3 s later.
-        if (Constants.drag && Constants.jumraycast)
+        if (Constants.drag && Constants.jumpraycast)
         {
             if (!jumping.isPlaying)
             {
@@ -210,7 +210,7 @@ public class mycontroller : MonoBehaviour
         }
         // A free jump hands movement from the controller to the jump script, a kinematic Rigidbody
         // and the box collider. jumped blocks another one until boxcol3.
-        if (Constants.drag && !Constants.jumraycast && !Constants.jumped)
+        if (Constants.drag && !Constants.jumpraycast && !Constants.jumped)
         {
             Constants.jumped = true;
             once = true;
@@ -274,7 +274,7 @@ public class mycontroller : MonoBehaviour
     }
     void jumpraycastfalse()
     {
-        Constants.jumraycast = false;
+        Constants.jumpraycast = false;
     }
     void invokefailmenu()
     {

@@ -76,12 +76,12 @@ public class RaceTests : Fresh
         Seconds(0.1f);
         Program.Press("Drag");
         Seconds(0.04f);
-        Assert.True(Constants.jumraycast);
+        Assert.True(Constants.jumpraycast);
         Assert.True(GameObject.FindGameObjectWithTag("jump").GetComponent<AudioSource>().isPlaying);
         Assert.True(anim.GetBool("horsejump"));
         Assert.True(s.player.GetComponent<CharacterController>().enabled);
         Seconds(0.4f);
-        Assert.False(Constants.jumraycast);
+        Assert.False(Constants.jumpraycast);
     }
 
     [Fact]
