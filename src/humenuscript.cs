@@ -1,15 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// In-race HUD script. It hides rival horses by mode and level and handles pause.
+/// In-race HUD script. It hides rivals' course-bar markers by mode and level and handles pause.
 /// </summary>
 public class humenuscript : MonoBehaviour {
-    GameObject otherhorse1;
-    GameObject otherhorse2;
-    GameObject otherhorse3;
-    GameObject otherhorse4;
-    GameObject otherhorse5;
-    GameObject otherhorse6;
+    GameObject horse1point;
+    GameObject horse2point;
+    GameObject horse3point;
+    GameObject horse4point;
+    GameObject horse5point;
+    GameObject horse6point;
 
     GameObject tutorial;
 
@@ -24,78 +24,78 @@ public class humenuscript : MonoBehaviour {
     }
     // Use this for initialization
     void Start () {
-        otherhorse1 = GameObject.FindGameObjectWithTag("horse1point");
-        otherhorse2 = GameObject.FindGameObjectWithTag("horse2point");
-        otherhorse3 = GameObject.FindGameObjectWithTag("horse3point");
-        otherhorse4 = GameObject.FindGameObjectWithTag("horse4point");
-        otherhorse5 = GameObject.FindGameObjectWithTag("horse5point");
-        otherhorse6 = GameObject.FindGameObjectWithTag("horse6point");
+        horse1point = GameObject.FindGameObjectWithTag("horse1point");
+        horse2point = GameObject.FindGameObjectWithTag("horse2point");
+        horse3point = GameObject.FindGameObjectWithTag("horse3point");
+        horse4point = GameObject.FindGameObjectWithTag("horse4point");
+        horse5point = GameObject.FindGameObjectWithTag("horse5point");
+        horse6point = GameObject.FindGameObjectWithTag("horse6point");
 
-        // In mode 2, level 1 keeps only rivals 5 and 6. Levels 2 to 10 hide 3 and 4, and levels 11
+        // In mode 2, level 1 keeps only markers 5 and 6. Levels 2 to 10 hide 3 and 4, and levels 11
         // to 21 hide only 4. Level 1 also matches the second test, which just hides 3 and 4 again.
         if (PlayerPrefs.GetInt("Mode") == 2)
         {
             if (Constants.currentlevel == 1)
             {
-                otherhorse1.SetActive(false);
-                otherhorse2.SetActive(false);
-                otherhorse3.SetActive(false);
-                otherhorse4.SetActive(false);
+                horse1point.SetActive(false);
+                horse2point.SetActive(false);
+                horse3point.SetActive(false);
+                horse4point.SetActive(false);
             }
 
             if (Constants.currentlevel <= 10)
             {
-                otherhorse3.SetActive(false);
-                otherhorse4.SetActive(false);
+                horse3point.SetActive(false);
+                horse4point.SetActive(false);
             }
 
             if ((Constants.currentlevel >= 11)&& (Constants.currentlevel <= 21))
             {
-                otherhorse4.SetActive(false);
+                horse4point.SetActive(false);
             }
 
         }
 
-        // In mode 3, each level from 2 to 6 hides more of the rivals; other levels keep all six.
+        // In mode 3, each level from 2 to 6 hides more of the markers; other levels keep all six.
         if (PlayerPrefs.GetInt("Mode") == 3)
         {
             if (Constants.currentlevel == 2)
             {
-                otherhorse6.SetActive(false);
+                horse6point.SetActive(false);
                 
             }
 
             if (Constants.currentlevel == 3)
             {
-                otherhorse5.SetActive(false);
-                otherhorse6.SetActive(false);
+                horse5point.SetActive(false);
+                horse6point.SetActive(false);
 
             }
 
             if (Constants.currentlevel == 4)
             {
-                otherhorse4.SetActive(false);
-                otherhorse5.SetActive(false);
-                otherhorse6.SetActive(false);
+                horse4point.SetActive(false);
+                horse5point.SetActive(false);
+                horse6point.SetActive(false);
 
             }
 
             if (Constants.currentlevel == 5)
             {
-                otherhorse3.SetActive(false);
-                otherhorse5.SetActive(false);
-                otherhorse6.SetActive(false);
-                otherhorse4.SetActive(false);
+                horse3point.SetActive(false);
+                horse5point.SetActive(false);
+                horse6point.SetActive(false);
+                horse4point.SetActive(false);
 
             }
 
             if (Constants.currentlevel == 6)
             {
-                otherhorse2.SetActive(false);
-                otherhorse3.SetActive(false);
-                otherhorse5.SetActive(false);
-                otherhorse6.SetActive(false);
-                otherhorse4.SetActive(false);
+                horse2point.SetActive(false);
+                horse3point.SetActive(false);
+                horse5point.SetActive(false);
+                horse6point.SetActive(false);
+                horse4point.SetActive(false);
 
             }
 
