@@ -20,7 +20,7 @@ public class movement : MonoBehaviour
     private float endTouchPosition;
     private AudioSource run;
     private AudioSource jump;
-    private float moveHorizontal; float moveVertical;
+    private float moveHorizontal;
 
     // Start is called before the first frame update
     void Start()
@@ -64,9 +64,6 @@ public class movement : MonoBehaviour
     void FixedUpdate()
     {
         moveHorizontal = Input.GetAxis("Horizontal");
-        moveVertical = Input.GetAxis("Vertical");
-        // The vertical axis is overwritten, so forward motion never depends on keys.
-        moveVertical = 1;
         Debug.Log(moveHorizontal);
         // Inside FixedUpdate, deltaTime is the fixed step, e.g. speed 8 × 0.02 = 0.16 units per
         // step.
